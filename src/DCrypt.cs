@@ -20,8 +20,6 @@ public class DCrypt
 	public static string Encrypt(string text)
     {
 		
-		// Only the key is set, so the IV is random for each instance; Decrypt creates its own
-		// instance and does not share the IV used here.
 		RijndaelManaged rij = new RijndaelManaged();
  
         rij.BlockSize = 128;
@@ -32,6 +30,8 @@ public class DCrypt
         rij.Mode = CipherMode.CBC;
         // The key string must be exactly 16 UTF-8 bytes to match KeySize 128.
         rij.Key = System.Text.Encoding.UTF8.GetBytes(AesKey);
+        // Encrypt and Decrypt share one fixed IV.
+        rij.IV = new byte[16];
 
 	    ICryptoTransform trans = rij.CreateEncryptor();
 
@@ -62,12 +62,12 @@ public class DCrypt
         rij.Padding = PaddingMode.Zeros;
         rij.Mode = CipherMode.CBC;
         rij.Key = System.Text.Encoding.UTF8.GetBytes(AesKey);
+        rij.IV = new byte[16];
         
         ICryptoTransform trans = rij.CreateDecryptor();
  
         byte[] cipherText = Convert.FromBase64String(cryptText);
-        // Sized to the ciphertext length, so the decoded string keeps the trailing zero padding
-        // bytes as NUL characters.
+        // Sized to the ciphertext length; the trailing zero padding is dropped from the text.
         byte[] bytes = new byte[cipherText.Length];
         
 
@@ -76,6 +76,6 @@ public class DCrypt
 
         // A single Read may return fewer bytes than requested; the return value is not checked.
         cryptoStream.Read(bytes, 0, bytes.Length);
-        return Encoding.UTF8.GetString(bytes);
+        return Encoding.UTF8.GetString(bytes).TrimEnd('\0');
     }
 }
