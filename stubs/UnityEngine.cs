@@ -18,8 +18,6 @@ namespace UnityEngine
 		static Object Live(Object o) => o is null || o.destroyed ? null : o;
 		public static bool operator ==(Object a, Object b) => ReferenceEquals(Live(a), Live(b));
 		public static bool operator !=(Object a, Object b) => !(a == b);
-		public override bool Equals(object o) => base.Equals(o);
-		public override int GetHashCode() => base.GetHashCode();
 
 		public static void Destroy(Object obj)
 		{
@@ -65,10 +63,10 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 
 		// Message methods are found by name, private ones too; a value is handed on where the method takes one.
-		internal object Send(string name, params object[] args)
+		internal void Send(string name, params object[] args)
 		{
 			var m = GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			return m?.Invoke(this, m.GetParameters().Length == 0 ? null : args);
+			m?.Invoke(this, m.GetParameters().Length == 0 ? null : args);
 		}
 	}
 

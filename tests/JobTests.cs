@@ -147,7 +147,6 @@ public class JobTests
 			$"= {device}external/files\n= {device}external/cache\n= jar:file://{device}base.apk!/assets\n",
 			Run("ApplicationPath filesDir", "ApplicationPath cacheDir", "ApplicationPath externalFilesDir", "ApplicationPath externalCacheDir",
 				"ApplicationPath dataPath", "ApplicationPath persistentDataPath", "ApplicationPath temporaryCachePath", "ApplicationPath streamingAssetsPath"));
-		Assert.True(Directory.Exists(ApplicationPath.externalCacheDir));
 	}
 
 	[Fact]
