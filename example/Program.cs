@@ -48,15 +48,16 @@ public static class Program
 	static void Call(string[] words)
 	{
 		var type = typeof(RootViewController).Assembly.GetType(words[0]) ?? throw new ArgumentException("no such type");
+		if (words.Length < 2) throw new ArgumentException("no member");
 		var target = Object.FindObjectOfType(type);
-		var property = words.Length > 1 ? type.GetProperty(words[1], All) : null;
+		var property = type.GetProperty(words[1], All);
 		if (property != null)
 		{
 			if (words.Length > 2) property.SetValue(target, Convert.ChangeType(words[2], property.PropertyType));
 			else Console.WriteLine($"= {property.GetValue(target)}");
 			return;
 		}
-		var method = (words.Length > 1 ? type.GetMethod(words[1], All) : null) ?? throw new ArgumentException("no such member");
+		var method = type.GetMethod(words[1], All) ?? throw new ArgumentException("no such member");
 		var parameters = method.GetParameters();
 		var parts = words.Length > 2 ? words[2].Split(' ', parameters.Length) : new string[0];
 		var args = new object[parts.Length];
