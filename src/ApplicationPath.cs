@@ -97,13 +97,12 @@ public static class ApplicationPath {
 					_cacheDir = io.Call<string> ("getCanonicalPath");
 				}
 				// Null selects the root external files directory rather than a typed subfolder.
+				// When external storage is unavailable the external folders are null, and so are their paths.
 				using(AndroidJavaObject io = jo.Call<AndroidJavaObject> ("getExternalFilesDir", (object)null)) {
-					_externalFilesDir = io.Call<string> ("getCanonicalPath");
+					_externalFilesDir = io == null ? null : io.Call<string> ("getCanonicalPath");
 				}
-				// When external storage is unavailable this can return null, and the call on io
-				// then fails.
 				using(AndroidJavaObject io = jo.Call<AndroidJavaObject> ("getExternalCacheDir")) {
-					_externalCacheDir = io.Call<string> ("getCanonicalPath");
+					_externalCacheDir = io == null ? null : io.Call<string> ("getCanonicalPath");
 				}
 			}
 		}

@@ -22,8 +22,11 @@ namespace android.app
 
 		public java.io.File getFilesDir() => Folder("data/files");
 		public java.io.File getCacheDir() => Folder("data/cache");
-		public java.io.File getExternalFilesDir(string type) => Folder(Path.Combine("external/files", type ?? ""));
-		public java.io.File getExternalCacheDir() => Folder("external/cache");
+		// EXTERNAL_STORAGE=unmounted takes the external storage away: its folders are then null.
+		static bool ExternalMounted => Environment.GetEnvironmentVariable("EXTERNAL_STORAGE") != "unmounted";
+
+		public java.io.File getExternalFilesDir(string type) => ExternalMounted ? Folder(Path.Combine("external/files", type ?? "")) : null;
+		public java.io.File getExternalCacheDir() => ExternalMounted ? Folder("external/cache") : null;
 
 		public void YeSDKInit() => Console.WriteLine("Activity.YeSDKInit()");
 		public void YeSDKLogin() => Console.WriteLine("Activity.YeSDKLogin()");

@@ -147,6 +147,21 @@ public class JobTests
 			$"= {device}external/files\n= {device}external/cache\n= jar:file://{device}base.apk!/assets\n",
 			Run("ApplicationPath filesDir", "ApplicationPath cacheDir", "ApplicationPath externalFilesDir", "ApplicationPath externalCacheDir",
 				"ApplicationPath dataPath", "ApplicationPath persistentDataPath", "ApplicationPath temporaryCachePath", "ApplicationPath streamingAssetsPath"));
+
+		// Without external storage its paths are null and the internal ones still stand.
+		var cached = typeof(ApplicationPath).GetField("_cached", BindingFlags.NonPublic | BindingFlags.Static);
+		cached.SetValue(null, false);
+		Environment.SetEnvironmentVariable("EXTERNAL_STORAGE", "unmounted");
+		try
+		{
+			Assert.Equal($"= \n= \n= {device}data/files\n= {device}data/cache\n",
+				Run("ApplicationPath externalCacheDir", "ApplicationPath externalFilesDir", "ApplicationPath filesDir", "ApplicationPath cacheDir"));
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("EXTERNAL_STORAGE", null);
+			cached.SetValue(null, false);
+		}
 	}
 
 	[Fact]
