@@ -47,7 +47,7 @@ public class SDKRootController : SingletonMonoBehaviour<SDKRootController>
 		DontDestroyOnLoad (gameObject);
 		
 		
-		var TestinInitldd = gameObject.AddComponent<TestinInit>() as TestinInit;
+		gameObject.AddComponent<TestinInit>();
 		
 	}
 	
